@@ -7,6 +7,35 @@ using System.Windows.Forms;
 
 namespace IEZoneAnalyzer3
 {
+    // The member names are element names in saved files; each alias is declared after the
+    // member it repeats, so that member keeps its own name.
+    public enum eZone
+    {
+        LocalMachine, Intranet, TrustedSites, Internet, RestrictedSites,
+        LDLocalMachine, LDIntranet, LDTrustedSites, LDInternet, LDRestrictedSites,
+        High, MediumHigh, Medium, MediumLow, Low,
+        NoZoneOverride = Low
+    }
+
+    public enum eSource
+    {
+        MachinePolicies, MachinePreferences, MachinePreferencesWOW64, UserPolicies, UserPreferences,
+        Template, TemplateWOW64,
+        RegistryEdits = TemplateWOW64
+    }
+
+    public enum eTristate_t
+    {
+        e_unspecified, e_true, e_false,
+        e_null = e_unspecified
+    }
+
+    public interface RowComparer
+    {
+        bool HasConflictingValues();
+        bool HasNull();
+    }
+
     public class eZoneConsts
     {
         public const eZone ZoneFirst = eZone.LocalMachine;
@@ -651,6 +680,20 @@ namespace IEZoneAnalyzer3
             m_EffectiveSettingsList = null;
 
             m_From64bit = false;
+        }
+
+        /// <summary>
+        /// The settings read from one source, templates included; null for a source not loaded.
+        /// </summary>
+        public SettingsCollection SourceSettings( eSource source )
+        {
+            if (eSource.Template == source)
+                return m_TemplateSettings;
+            if (eSource.TemplateWOW64 == source)
+                return m_TemplateWow64Settings;
+            ZoneSettings zoneSettings;
+            m_ZoneSettings.TryGetValue( source, out zoneSettings );
+            return zoneSettings;
         }
 
         bool m_From64bit;

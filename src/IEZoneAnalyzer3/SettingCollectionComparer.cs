@@ -245,11 +245,11 @@ namespace IEZoneAnalyzer3
                     {
                         if (nameAndSettingCollection[iCollectionIndex].m_collection != null)
                         {
-                            if (nameAndSettingCollection[iCollectionIndex].m_collection.m_ZoneSettings.ContainsKey(source))
+                            if (nameAndSettingCollection[iCollectionIndex].m_collection.SourceSettings(source) != null)
                             {
-                                if (nameAndSettingCollection[iCollectionIndex].m_collection.m_ZoneSettings[source].m_ZoneSettingsList.ContainsKey(zone))
+                                if (nameAndSettingCollection[iCollectionIndex].m_collection.SourceSettings(source).m_ZoneSettingsList.ContainsKey(zone))
                                 {
-                                    foreach (UrlActionSetting zoneSetting in nameAndSettingCollection[iCollectionIndex].m_collection.m_ZoneSettings[source].m_ZoneSettingsList[zone].Values)
+                                    foreach (UrlActionSetting zoneSetting in nameAndSettingCollection[iCollectionIndex].m_collection.SourceSettings(source).m_ZoneSettingsList[zone].Values)
                                     {
                                         int iActValName = zoneSetting.m_urlAction.m_dwValName;
 
