@@ -70,7 +70,7 @@ namespace IEZoneAnalyzer3
             this.lblInfo.Dock = DockStyle.Top;
             this.lblInfo.Name = "lblInfo";
             this.lblInfo.Padding = new Padding(4);
-            this.lblInfo.Size = new Size(800, 68);
+            this.lblInfo.Size = new Size(940, 68);
             // 
             // dataGridView1
             // 
@@ -88,7 +88,6 @@ namespace IEZoneAnalyzer3
             this.dataGridView1.Name = "dataGridView1";
             this.dataGridView1.ReadOnly = true;
             this.dataGridView1.RowHeadersVisible = false;
-            this.dataGridView1.RowTemplate.Height = 16;
             this.dataGridView1.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             this.dataGridView1.TabIndex = 0;
             // 
@@ -114,19 +113,19 @@ namespace IEZoneAnalyzer3
             // 
             this.colSource.HeaderText = "Source";
             this.colSource.Name = "colSource";
-            this.colSource.Width = 140;
+            this.colSource.Width = 170;
             // 
             // colBitness
             // 
             this.colBitness.HeaderText = "32/64-bit";
             this.colBitness.Name = "colBitness";
-            this.colBitness.Width = 140;
+            this.colBitness.Width = 240;
             // 
             // EffectiveSettingsViewer
             // 
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new Size(800, 560);
+            this.ClientSize = new Size(940, 560);
             this.Controls.Add(this.dataGridView1);
             this.Controls.Add(this.lblInfo);
             this.Name = "EffectiveSettingsViewer";

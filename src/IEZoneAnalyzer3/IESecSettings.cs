@@ -24,6 +24,7 @@ namespace IEZoneAnalyzer3
         RegistryEdits = TemplateWOW64
     }
 
+    // A slot with no value stays e_unspecified, which the collection comparer greys out as e_null.
     public enum eTristate_t
     {
         e_unspecified, e_true, e_false,

@@ -726,7 +726,8 @@ namespace IEZoneAnalyzer3
             this.dataGridView1.Name = "dataGridView1";
             this.dataGridView1.ReadOnly = true;
             this.dataGridView1.RowHeadersVisible = false;
-            this.dataGridView1.RowTemplate.Height = 16;
+            // 17 is the least height at which Mono draws the 8-point cell text.
+            this.dataGridView1.RowTemplate.Height = 17;
             this.dataGridView1.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             this.dataGridView1.Size = new System.Drawing.Size(942, 548);
             this.dataGridView1.TabIndex = 3;

@@ -28,7 +28,7 @@ namespace IEZoneAnalyzer3
             for (int i = 0; i < n; i++)
             {
                 NameAndSettings ns = aNameAndSettings[i];
-                dataGridView1.Columns.Add("colCompare" + i.ToString(), ns.m_sName);
+                dataGridView1.Columns[dataGridView1.Columns.Add("colCompare" + i.ToString(), ns.m_sName)].Width = 200;
 
                 // Empty strings count as missing, as in SettingCollectionComparer.
                 string[] asPlatform = { ns.m_platform.m_sOperatingSystem, ns.m_platform.m_sIEVersion, ns.m_platform.m_sMachineName };
@@ -113,7 +113,6 @@ namespace IEZoneAnalyzer3
             this.dataGridView1.Name = "dataGridView1";
             this.dataGridView1.ReadOnly = true;
             this.dataGridView1.RowHeadersVisible = false;
-            this.dataGridView1.RowTemplate.Height = 16;
             this.dataGridView1.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             this.dataGridView1.TabIndex = 0;
             // 

@@ -60,7 +60,6 @@ namespace IEZoneAnalyzer3
             dgv.Name = sName;
             dgv.ReadOnly = true;
             dgv.RowHeadersVisible = false;
-            dgv.RowTemplate.Height = 16;
             dgv.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             foreach (string sHeader in asHeaders)
                 dgv.Columns.Add("col" + sHeader.Replace(" ", ""), sHeader);

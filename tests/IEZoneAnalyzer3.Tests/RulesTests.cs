@@ -106,7 +106,7 @@ namespace IEZoneAnalyzer3.Tests
 
             TextValComparer text = new TextValComparer(3);
             text.values[0] = "11";
-            text.values[2] = "1" + "1";
+            text.values[2] = "11";
             Assert.False(text.HasConflictingValues());
             Assert.True(text.HasNull());
             text.values[1] = "9";
