@@ -425,12 +425,16 @@ namespace IEZoneAnalyzer3
                             }
                         }
                     }
-                    regKeyParent.Close();
                 }
             }
             catch( Exception e )
             {
                 MessageBox.Show( e.Message );
+            }
+            finally
+            {
+                if (regKeyParent != null)
+                    regKeyParent.Close();
             }
             return 0;
         } // LoadFromRegistry( eSource source, eZone zone, ref SettingsList settings )

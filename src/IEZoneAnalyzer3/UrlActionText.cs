@@ -172,7 +172,7 @@ namespace IEZoneAnalyzer3
                 case 0x2500:
                     return "Turn on Protected Mode"; // .NET 3.0
                 case 0x2600: // .NET 3.5
-                    return "Disable .NET Framework setup";
+                    return "Enable .NET Framework setup";
                 case 0x2700: // IE8
                     return "InPrivate Filtering";
                 case 0x2708: // IE11

@@ -57,6 +57,7 @@ namespace IEZoneAnalyzer3.Tests
             ResetRegistry();
             SetValue(Registry.LocalMachine, sPolicySettings + @"\Zones\3", "1200", 3);
             SetValue(Registry.CurrentUser, sInternetSettings + @"\Zones\3", "1200", 0);
+            SetValue(Registry.LocalMachine, sInternetSettings + @"\Zones\3", "2600", 0);
             IEZoneAnalyzerMainDlg dlg = Start();
 
             Field<ComboBox>(dlg, "cmbVESZones").SelectedIndex = (int)eZone.Internet;
@@ -65,8 +66,9 @@ namespace IEZoneAnalyzer3.Tests
             EffectiveSettingsViewer viewer = OpenForm<EffectiveSettingsViewer>();
             Assert.Equal("Local settings | Internet", viewer.Text);
             DataGridView dgv = Field<DataGridView>(viewer, "dataGridView1");
-            Assert.Equal(1, dgv.Rows.Count);
+            Assert.Equal(2, dgv.Rows.Count);
             Assert.Equal(new[] { "1200", "Run ActiveX controls and plug-ins", "Disable", "Machine Policy", "" }, Row(dgv, 0));
+            Assert.Equal(new[] { "2600", "Enable .NET Framework setup", "Enable", "Machine Preferences", "" }, Row(dgv, 1));
             dlg.Dispose();
         }
 
