@@ -7,28 +7,24 @@ using System.Windows.Forms;
 
 namespace IEZoneAnalyzer3
 {
-    // The member names are element names in saved files; each alias is declared after the
-    // member it repeats, so that member keeps its own name.
+    // The member names are element names in saved files.
     public enum eZone
     {
         LocalMachine, Intranet, TrustedSites, Internet, RestrictedSites,
         LDLocalMachine, LDIntranet, LDTrustedSites, LDInternet, LDRestrictedSites,
-        High, MediumHigh, Medium, MediumLow, Low,
-        NoZoneOverride = Low
+        High, MediumHigh, Medium, MediumLow, Low
     }
 
     public enum eSource
     {
         MachinePolicies, MachinePreferences, MachinePreferencesWOW64, UserPolicies, UserPreferences,
-        Template, TemplateWOW64,
-        RegistryEdits = TemplateWOW64
+        Template, TemplateWOW64
     }
 
-    // A slot with no value stays e_unspecified, which the collection comparer greys out as e_null.
+    // A slot with no value stays e_unspecified, which the collection comparer greys out.
     public enum eTristate_t
     {
-        e_unspecified, e_true, e_false,
-        e_null = e_unspecified
+        e_unspecified, e_true, e_false
     }
 
     public interface RowComparer

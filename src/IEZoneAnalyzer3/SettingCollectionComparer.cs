@@ -98,7 +98,7 @@ namespace IEZoneAnalyzer3
                 // Collection i is shown in column i + 4, after Location, Zone, ID and Name.
                 DataGridViewCell cell = row0.Cells[iCollectionIndex + 4];
 
-                if (eTristate_t.e_null == useMachineSettingsComparer.values[iCollectionIndex])
+                if (eTristate_t.e_unspecified == useMachineSettingsComparer.values[iCollectionIndex])
                 {
                     cell.Style.BackColor = System.Drawing.Color.LightGray;
                 }
@@ -221,13 +221,12 @@ namespace IEZoneAnalyzer3
             dataGridView1.Rows.Add(row3);
 
             // The IE security setting rows
-            for (eSource source = eSource.MachinePolicies; source <= eSource.RegistryEdits; source++)
+            for (eSource source = eSource.MachinePolicies; source <= eSource.TemplateWOW64; source++)
             {
                 string sourceName = SourceInfo_t.SourceToName(source);
 
-                // This assumes the eZone values from LocalMachine to NoZoneOverride are
-                // contiguous.
-                for (eZone zone = eZone.LocalMachine; zone <= eZone.NoZoneOverride; zone++)
+                // This assumes the eZone values from LocalMachine to Low are contiguous.
+                for (eZone zone = eZone.LocalMachine; zone <= eZone.Low; zone++)
                 {
                     string sZoneNum;
                     string sZoneName;
