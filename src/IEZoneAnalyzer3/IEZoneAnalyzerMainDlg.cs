@@ -107,7 +107,7 @@ namespace IEZoneAnalyzer3
 
             // now fill out the dropdown(s)
             cmbVESZones.Items.Clear();
-            string sZone, sURL;
+            string sZone, sZoneSubkey;
             // Fills every zone from LocalMachine to LDRestrictedSites in enum order, so a dropdown
             // index equals its eZone value; the view handler casts the index back to eZone on that
             // basis.
@@ -115,7 +115,7 @@ namespace IEZoneAnalyzer3
                 eZone.LDRestrictedSites >= zone;
                 zone = zone + 1)
             {
-                SourceInfo_t.ZoneInfo(zone, out sZone, out sURL);
+                SourceInfo_t.ZoneInfo(zone, out sZone, out sZoneSubkey);
                 cmbVESZones.Items.Add(sZone);
             }
 
@@ -402,8 +402,8 @@ namespace IEZoneAnalyzer3
                 return;
             }
 
-            string sZone, sConstLabel;
-            SourceInfo_t.ZoneInfo((eZone)iSelectedIndex_Zone, out sZone, out sConstLabel);
+            string sZone, sZoneSubkey;
+            SourceInfo_t.ZoneInfo((eZone)iSelectedIndex_Zone, out sZone, out sZoneSubkey);
 
             SettingsList rgsettings = iesecSettings.EffectiveSettings((eZone)iSelectedIndex_Zone);
             
@@ -457,8 +457,8 @@ namespace IEZoneAnalyzer3
 
             for (eZone zone = ezFirstZone; zone <= ezLastZone; ++zone)
             {
-                string sZone, sDef;
-                SourceInfo_t.ZoneInfo(zone, out sZone, out sDef);
+                string sZone, sZoneSubkey;
+                SourceInfo_t.ZoneInfo(zone, out sZone, out sZoneSubkey);
                 lstCZSZones.Items.Add(sZone);
             }
 

@@ -228,10 +228,10 @@ namespace IEZoneAnalyzer3
                 // This assumes the eZone values from LocalMachine to Low are contiguous.
                 for (eZone zone = eZone.LocalMachine; zone <= eZone.Low; zone++)
                 {
-                    string sZoneNum;
                     string sZoneName;
+                    string sZoneSubkey;
 
-                    SourceInfo_t.ZoneInfo(zone, out sZoneNum, out sZoneName);
+                    SourceInfo_t.ZoneInfo(zone, out sZoneName, out sZoneSubkey);
 
                     // Keying by action value name merges the same action from different
                     // collections into one row and lists rows in ascending action order. If
@@ -282,7 +282,7 @@ namespace IEZoneAnalyzer3
                         bool bConflict = urlActComparer.HasConflictingValues();
 
                         row.Cells[0].Value = sourceName;
-                        row.Cells[1].Value = sZoneNum;
+                        row.Cells[1].Value = sZoneName;
                         // Hex without a prefix: 4660 is shown as "1234".
                         row.Cells[2].Value = urlActComparer.UrlActionID.ToString("X");
                         row.Cells[3].Value = urlActComparer.sUrlActionName;
