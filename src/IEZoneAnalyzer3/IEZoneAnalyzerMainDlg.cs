@@ -503,24 +503,23 @@ namespace IEZoneAnalyzer3
                 case 0:	// Zones
                     // The zone list is filled from a contiguous range of eZone values (see
                     // cmbCZSTypes_SelectedIndexChanged), so the list index plus the first value of
-                    // that range gives the enum value: 0 for Zones, 5 for "Locked-Down" Zones, 10
-                    // for both template kinds. Example: the third locked-down entry, index 2,
-                    // becomes (eZone)7. This holds only while those enum values keep those
-                    // offsets.
+                    // that range gives the enum value: LocalMachine for Zones, LDLocalMachine for
+                    // "Locked-Down" Zones, High for both template kinds. Example: the third
+                    // locked-down entry, index 2, becomes LDTrustedSites.
                     ezCurZone = (eZone)(iSelectedIndex_Zone);
                     break;
 
                 case 1:	// "Locked-Down" Zones
-                    ezCurZone = (eZone)(5 + iSelectedIndex_Zone);
+                    ezCurZone = eZone.LDLocalMachine + iSelectedIndex_Zone;
                     break;
                 
                 case 2:	// Templates
-                    ezCurZone = (eZone)(10 + iSelectedIndex_Zone);
+                    ezCurZone = eZone.High + iSelectedIndex_Zone;
                     bTemplate = true;
                     break;
 
                 case 3:	// Templates (WOW64)
-                    ezCurZone = (eZone)(10 + iSelectedIndex_Zone);
+                    ezCurZone = eZone.High + iSelectedIndex_Zone;
                     bTemplate_WOW64 = true;
                     break;
 
