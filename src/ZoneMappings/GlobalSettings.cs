@@ -13,10 +13,10 @@ namespace ZoneMappings
         /// Existence of either this key or the Ranges key counts as a site-to-zone list being set
         /// by policy, whether or not it holds entries.
         /// </summary>
-        private const String sPoliciesKey1 =
+        private const String sPoliciesDomainsKey =
                 "SOFTWARE\\Policies\\Microsoft\\Windows\\CurrentVersion\\Internet Settings\\ZoneMap\\Domains";
 
-        private const String sPoliciesKey2 =
+        private const String sPoliciesRangesKey =
                 "SOFTWARE\\Policies\\Microsoft\\Windows\\CurrentVersion\\Internet Settings\\ZoneMap\\Ranges";
 
         /// <summary>
@@ -105,34 +105,34 @@ namespace ZoneMappings
             // Pointer size is 8 bytes only in a 64-bit process, so this is the process bitness.
             m_bIs64bit = (IntPtr.Size == 8);
 
-            RegistryKey subKey1 = Registry.LocalMachine.OpenSubKey(sPoliciesKey1);
-            RegistryKey subKey2 = Registry.LocalMachine.OpenSubKey(sPoliciesKey2);
+            RegistryKey domainsKey = Registry.LocalMachine.OpenSubKey(sPoliciesDomainsKey);
+            RegistryKey rangesKey = Registry.LocalMachine.OpenSubKey(sPoliciesRangesKey);
             // Presence is tested separately in HKLM and HKCU because the resolution rules treat
             // machine and user policy lists differently.
-            m_bIsComputerConfigSiteToZonePresent = subKey1 != null || subKey2 != null;
+            m_bIsComputerConfigSiteToZonePresent = domainsKey != null || rangesKey != null;
 
-            if (subKey1 != null)
+            if (domainsKey != null)
             {
-                subKey1.Close();
+                domainsKey.Close();
             }
 
-            if (subKey2 != null)
+            if (rangesKey != null)
             {
-                subKey2.Close();
+                rangesKey.Close();
             }
 
-            subKey1 = Registry.CurrentUser.OpenSubKey(sPoliciesKey1);
-            subKey2 = Registry.CurrentUser.OpenSubKey(sPoliciesKey2);
-            m_bIsUserConfigSiteToZonePresent = subKey1 != null || subKey2 != null;
+            domainsKey = Registry.CurrentUser.OpenSubKey(sPoliciesDomainsKey);
+            rangesKey = Registry.CurrentUser.OpenSubKey(sPoliciesRangesKey);
+            m_bIsUserConfigSiteToZonePresent = domainsKey != null || rangesKey != null;
 
-            if (subKey1 != null)
+            if (domainsKey != null)
             {
-                subKey1.Close();
+                domainsKey.Close();
             }
 
-            if (subKey2 != null)
+            if (rangesKey != null)
             {
-                subKey2.Close();
+                rangesKey.Close();
             }
         }
 
