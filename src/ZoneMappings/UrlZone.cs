@@ -105,20 +105,20 @@ namespace ZoneMappings
             // Removing "//" and turning ':' into '.' makes the scheme the first dot-separated
             // label.
             String u = url.Replace("//", "").Replace(':', '.');
-            String[] tld = u.Split(new Char[] { '.' }, 2);
+            String[] schemeAndHost = u.Split(new Char[] { '.' }, 2);
 
-            if (tld.Length > 1)
+            if (schemeAndHost.Length > 1)
             {
-                tld[1] = tld[1].Replace('*', '0');
+                schemeAndHost[1] = schemeAndHost[1].Replace('*', '0');
                 IPAddress ip;
-                if (IPAddress.TryParse(tld[1], out ip))
+                if (IPAddress.TryParse(schemeAndHost[1], out ip))
                 {
                     StringBuilder sbIP = new StringBuilder();
                     foreach (byte b in ip.GetAddressBytes())
                     {
                         sbIP.Append(b.ToString("x2"));
                     }
-                    return sbIP.ToString() + " " + tld[0];
+                    return sbIP.ToString() + " " + schemeAndHost[0];
                 }
             }
 
