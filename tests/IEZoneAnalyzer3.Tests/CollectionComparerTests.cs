@@ -44,11 +44,6 @@ namespace IEZoneAnalyzer3.Tests
             return Field<DataGridView>(comparer, "dataGridView1");
         }
 
-        private static void Click(SettingCollectionComparer comparer, string sItem)
-        {
-            Field<ToolStripMenuItem>(comparer, sItem).PerformClick();
-        }
-
         [Fact]
         public void SelectAllAndCopyPutTheGridOnTheClipboard()
         {

@@ -19,15 +19,6 @@ namespace IEZoneAnalyzer3.Tests
             return dlg;
         }
 
-        private static void Click(Form form, string sControl)
-        {
-            object control = Field<object>(form, sControl);
-            if (control is ToolStripItem)
-                ((ToolStripItem)control).PerformClick();
-            else
-                ((Button)control).PerformClick();
-        }
-
         private static string[] Row(DataGridView dgv, int iRow)
         {
             return dgv.Rows[iRow].Cells.Cast<DataGridViewCell>().Select(c => c.Value == null ? null : c.Value.ToString()).ToArray();

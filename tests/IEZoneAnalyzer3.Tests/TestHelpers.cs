@@ -41,6 +41,16 @@ namespace IEZoneAnalyzer3.Tests
             return o.GetType().GetMethod(sName, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
         }
 
+        // Clicks a form's button or tool strip item, found by its field name.
+        public static void Click(Form form, string sControl)
+        {
+            object control = Field<object>(form, sControl);
+            if (control is ToolStripItem)
+                ((ToolStripItem)control).PerformClick();
+            else
+                ((Button)control).PerformClick();
+        }
+
         public static T OpenForm<T>() where T : Form
         {
             return Application.OpenForms.OfType<T>().Single();
